@@ -141,6 +141,7 @@ namespace PrairieDogMassacre
             graphics.PreferredBackBufferHeight = 720;
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferMultiSampling = true;
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
         }
 
         protected override void Initialize()
