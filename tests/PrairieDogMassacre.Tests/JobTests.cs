@@ -212,6 +212,7 @@ namespace PrairieDogMassacre.Tests
             Assert.All(seen, s => Assert.Equal(s.Time >= 1.2f ? 1 : 0, s.Up));
             Assert.Contains(seen, s => s.Time > .5f && s.Up == 0);
             Assert.True(game.Get<Cue>("themeSong").IsPaused);
+            Assert.Equal(0, game.Get<float>("themeSongVolume"));
             StopDogs();
 
             game.Set("crosshairsPosition", new Vector2(626, 346));
