@@ -64,13 +64,19 @@ namespace PrairieDogMassacre.Tests
                     dog.currentState = PrairieDog.PrairieDogStates.Underground;
                     dog.goUp(armed);
                 } while (dog.gunPD != armed);
-                RunningGame.SetField(dog, "fadeValue", 255f);
-                RunningGame.SetField(dog, "height", 380f);
+                StandUp(dog);
                 RunningGame.SetField(dog, "speed", 100);
-                dog.currentState = PrairieDog.PrairieDogStates.Up;
                 float f = RunningGame.Field<float>(dog, "factorlarge");
                 return new Vector2(RunningGame.Field<int>(dog, "xlarge") + 88 * f, RunningGame.Field<int>(dog, "ylarge") + (211 - 380) * f);
             });
+        }
+
+        // Puts a dog that has started up fully up and in the open, where shots can hit it.
+        static void StandUp(PrairieDog dog)
+        {
+            RunningGame.SetField(dog, "fadeValue", 255f);
+            RunningGame.SetField(dog, "height", 380f);
+            dog.currentState = PrairieDog.PrairieDogStates.Up;
         }
 
         void AimAt(Vector2 target) => game.Set("backgroundPosition", new Vector2(640 - target.X, 360 - target.Y));

@@ -41,9 +41,7 @@ namespace PrairieDogMassacre.Tests
                 Assert.False(dog.shotFired(new Vector2(x + 88 * f, y)));
 
                 dog.goUp(false);
-                RunningGame.SetField(dog, "fadeValue", 255f);
-                RunningGame.SetField(dog, "height", 380f);
-                dog.currentState = States.Up;
+                StandUp(dog);
                 float top = y - 380 * f;
                 Assert.False(dog.shotFired(new Vector2(x + 82 * f, top + (67 - 57 - 20) * f)));
                 Assert.False(dog.shotFired(new Vector2(x + 93 * f, y + 10 * f)));
@@ -112,9 +110,7 @@ namespace PrairieDogMassacre.Tests
 
                 dog.currentState = States.Underground;
                 dog.goUp(false);
-                RunningGame.SetField(dog, "fadeValue", 255f);
-                RunningGame.SetField(dog, "height", 380f);
-                dog.currentState = States.Up;
+                StandUp(dog);
                 float x = RunningGame.Field<int>(dog, "x"), y = RunningGame.Field<int>(dog, "y"), f = RunningGame.Field<float>(dog, "factor");
                 Assert.True(dog.shotFired(new Vector2(x + 88 * f, y - 169 * f)));
                 Assert.Equal(new[] { States.Dieing }, Run(dog, 55));
