@@ -843,7 +843,7 @@ namespace PrairieDogMassacre
                             }
                             else
                             {
-                                crosshairsPosition.X = (int)(.393 * (Math.Abs(backgroundPosition.X) + 640)) - 119;
+                                crosshairsPosition.X = (int)(.393 * (-backgroundPosition.X + 640)) - 119;
                                 crosshairsPosition.Y = (int)(.393 * (Math.Abs(backgroundPosition.Y) + 360)) - 14;
                             }
                             zoomedIn = !zoomedIn;
@@ -872,7 +872,7 @@ namespace PrairieDogMassacre
 
                                 for (int i = prairieDogList.Count - 1; i >= 0; i--)
                                 {
-                                    if (prairieDogList[i].shotFired(new Vector2(Math.Abs(backgroundPosition.X) + (temp.Center.X), Math.Abs(backgroundPosition.Y) + (temp.Center.Y))))
+                                    if (prairieDogList[i].shotFired(new Vector2(-backgroundPosition.X + (temp.Center.X), Math.Abs(backgroundPosition.Y) + (temp.Center.Y))))
                                     {
                                         hitTarget = true;
                                         FinalScore += (int)prairieDogList[i].multiplier;

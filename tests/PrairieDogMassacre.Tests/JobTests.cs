@@ -266,6 +266,16 @@ namespace PrairieDogMassacre.Tests
             Assert.Equal(PrairieDog.PrairieDogStates.Dieing, Dogs[50].currentState);
             Assert.InRange(game.Get<int>("maxAvailableBullets"), 15, 20);
             Assert.Equal(10, game.Get<int>("availableBullets"));
+
+            // Far left the view's x is positive (up to 39): a shot at the ground left of the leftmost
+            // dog misses it, and zooming out puts the crosshairs back where the view was.
+            AimAt(DogUp(0, false) - new Vector2(30, 0));
+            float viewX = game.Get<Vector2>("backgroundPosition").X;
+            Assert.InRange(viewX, 1, 39);
+            game.Pull();
+            Assert.Equal(PrairieDog.PrairieDogStates.Up, Dogs[0].currentState);
+            game.Press(Pad.Y);
+            Assert.Equal((int)(.393 * (640 - viewX)) - 119, game.Get<Vector2>("crosshairsPosition").X);
         }
 
         [Fact]
