@@ -868,11 +868,11 @@ namespace PrairieDogMassacre
                                 bullets++;
                                 bool hitTarget = false;
 
-                                Rectangle temp = GraphicsDevice.Viewport.TitleSafeArea;
+                                Rectangle titleSafeArea = GraphicsDevice.Viewport.TitleSafeArea;
 
                                 for (int i = prairieDogList.Count - 1; i >= 0; i--)
                                 {
-                                    if (prairieDogList[i].shotFired(new Vector2(-backgroundPosition.X + (temp.Center.X), Math.Abs(backgroundPosition.Y) + (temp.Center.Y))))
+                                    if (prairieDogList[i].shotFired(new Vector2(-backgroundPosition.X + (titleSafeArea.Center.X), Math.Abs(backgroundPosition.Y) + (titleSafeArea.Center.Y))))
                                     {
                                         hitTarget = true;
                                         FinalScore += (int)prairieDogList[i].multiplier;
@@ -894,9 +894,9 @@ namespace PrairieDogMassacre
                                     if (killedInARow % 5 == 0)
                                     {
                                         FinalScore += killedInARow;
-                                        string temp2 = killedInARow.ToString();
-                                        BonusString = (temp2 + " Consecutive Kills - " + temp2 + " point BONUS!");
-                                        BonusStringZoom = (temp2 + " point BONUS!");
+                                        string kills = killedInARow.ToString();
+                                        BonusString = (kills + " Consecutive Kills - " + kills + " point BONUS!");
+                                        BonusStringZoom = (kills + " point BONUS!");
                                         BonusTimer = 3;
 
                                         bonuspoints += killedInARow;
@@ -920,8 +920,8 @@ namespace PrairieDogMassacre
                         if (secondsPast >= 1.2)
                         {
                             secondsPast = 0;
-                            bool UP = prairieDogList[Rand.Next(0, prairieDogList.Count)].goUp(GunOK);
-                            if (UP)
+                            bool armedDogUp = prairieDogList[Rand.Next(0, prairieDogList.Count)].goUp(GunOK);
+                            if (armedDogUp)
                             {
                                 GunOKTimer = 0;
                                 GunOK = false;
@@ -1032,79 +1032,79 @@ namespace PrairieDogMassacre
             {
                 spriteBatch.Draw(HelpBG, new Rectangle(0, 0, 1280, 720), Color.White);
 
-                Color temp2 = Color.PaleGoldenrod;
+                Color itemColor = Color.PaleGoldenrod;
 
                 if (HelpMenuSelected == 1)
                 {
-                    temp2 = Color.Lerp(Color.PaleGoldenrod,Color.DarkOrange,MenuSelectionTimer/.4f);
+                    itemColor = Color.Lerp(Color.PaleGoldenrod,Color.DarkOrange,MenuSelectionTimer/.4f);
                     HowToDialog.OnDraw(GraphicsDevice, spriteBatch, gameTime);
                 }
                 else
-                    temp2 = Color.PaleGoldenrod;
+                    itemColor = Color.PaleGoldenrod;
 
                 spriteBatch.DrawString(MedFont, "How to Play", new Vector2(187, 133), Color.Black);
-                spriteBatch.DrawString(MedFont, "How to Play", new Vector2(185, 135), temp2);
+                spriteBatch.DrawString(MedFont, "How to Play", new Vector2(185, 135), itemColor);
 
                 if (HelpMenuSelected == 2)
                 {
-                    temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
-                    float temp3 = SmallFont.MeasureString("OK").Y;
+                    itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                    float iconSize = SmallFont.MeasureString("OK").Y;
 
                     Vector2 pos = new Vector2(640, 200);
-                    spriteBatch.Draw(RTrigger, new Rectangle((int)pos.X, (int)pos.Y, (int)temp3, (int)temp3), Color.White);
-                    pos = new Vector2(640 + temp3 + 2, 197);
+                    spriteBatch.Draw(RTrigger, new Rectangle((int)pos.X, (int)pos.Y, (int)iconSize, (int)iconSize), Color.White);
+                    pos = new Vector2(640 + iconSize + 2, 197);
                     spriteBatch.DrawString(SmallFont, " Shoot Gun", pos, Color.Black);
-                    pos = new Vector2(640 + temp3, 200);
+                    pos = new Vector2(640 + iconSize, 200);
                     spriteBatch.DrawString(SmallFont, " Shoot Gun", pos, Color.PaleGoldenrod);
 
                     pos = new Vector2(640, 265);
-                    spriteBatch.Draw(LThumbstick, new Rectangle((int)pos.X, (int)pos.Y, (int)temp3, (int)temp3), Color.White);
-                    pos = new Vector2(640 + temp3 + 2, 262);
+                    spriteBatch.Draw(LThumbstick, new Rectangle((int)pos.X, (int)pos.Y, (int)iconSize, (int)iconSize), Color.White);
+                    pos = new Vector2(640 + iconSize + 2, 262);
                     spriteBatch.DrawString(SmallFont, " Aim Crosshairs", pos, Color.Black);
-                    pos = new Vector2(640 + temp3, 265);
+                    pos = new Vector2(640 + iconSize, 265);
                     spriteBatch.DrawString(SmallFont, " Aim Crosshairs", pos, Color.PaleGoldenrod);
 
                     pos = new Vector2(640, 330);
-                    spriteBatch.Draw(YButton, new Rectangle((int)pos.X, (int)pos.Y, (int)temp3, (int)temp3), Color.White);
-                    pos = new Vector2(640 + temp3 + 2, 327);
+                    spriteBatch.Draw(YButton, new Rectangle((int)pos.X, (int)pos.Y, (int)iconSize, (int)iconSize), Color.White);
+                    pos = new Vector2(640 + iconSize + 2, 327);
                     spriteBatch.DrawString(SmallFont, " Toggle View", pos, Color.Black);
-                    pos = new Vector2(640 + temp3, 330);
+                    pos = new Vector2(640 + iconSize, 330);
                     spriteBatch.DrawString(SmallFont, " Toggle View", pos, Color.PaleGoldenrod);
 
                     pos = new Vector2(640, 395);
-                    spriteBatch.Draw(StartButton, new Rectangle((int)pos.X, (int)pos.Y, (int)temp3, (int)temp3), Color.White);
-                    pos = new Vector2(640 + temp3 + 2, 392);
+                    spriteBatch.Draw(StartButton, new Rectangle((int)pos.X, (int)pos.Y, (int)iconSize, (int)iconSize), Color.White);
+                    pos = new Vector2(640 + iconSize + 2, 392);
                     spriteBatch.DrawString(SmallFont, " Pause Game", pos, Color.Black);
-                    pos = new Vector2(640 + temp3, 395);
+                    pos = new Vector2(640 + iconSize, 395);
                     spriteBatch.DrawString(SmallFont, " Pause Game", pos, Color.PaleGoldenrod);
                 }
                 else
-                    temp2 = Color.PaleGoldenrod;
+                    itemColor = Color.PaleGoldenrod;
 
                 spriteBatch.DrawString(MedFont, "Controls", new Vector2(217, 268), Color.Black);
-                spriteBatch.DrawString(MedFont, "Controls", new Vector2(215, 270), temp2);
+                spriteBatch.DrawString(MedFont, "Controls", new Vector2(215, 270), itemColor);
 
                 if (HelpMenuSelected == 3)
                 {
-                    temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                    itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     ScoringDialog.OnDraw(GraphicsDevice, spriteBatch, gameTime);
                 }
                 else
-                    temp2 = Color.PaleGoldenrod;
+                    itemColor = Color.PaleGoldenrod;
 
                 spriteBatch.DrawString(MedFont, "Scoring", new Vector2(222, 405), Color.Black);
-                spriteBatch.DrawString(MedFont, "Scoring", new Vector2(220, 407), temp2);
+                spriteBatch.DrawString(MedFont, "Scoring", new Vector2(220, 407), itemColor);
 
                 if (HelpMenuSelected == 4)
                 {
-                    temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                    itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     TipsDialog.OnDraw(GraphicsDevice, spriteBatch, gameTime);
                 }
                 else
-                    temp2 = Color.PaleGoldenrod;
+                    itemColor = Color.PaleGoldenrod;
 
                 spriteBatch.DrawString(MedFont, "Tips", new Vector2(257, 528), Color.Black);
-                spriteBatch.DrawString(MedFont, "Tips", new Vector2(255, 530), temp2);
+                spriteBatch.DrawString(MedFont, "Tips", new Vector2(255, 530), itemColor);
 
             }
             
@@ -1113,71 +1113,71 @@ namespace PrairieDogMassacre
             {
                 if (Guide.IsTrialMode)
                 {
-                    Color temp2 = Color.PaleGoldenrod;
+                    Color itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.Draw(TrialBG, new Rectangle(0, 0, 1280, 720), Color.White);
 
                     if (MainMenuSelected == 1)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod,Color.DarkOrange,MenuSelectionTimer/.4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod,Color.DarkOrange,MenuSelectionTimer/.4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Play", new Vector2(582, 123), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Play", new Vector2(580, 125), temp2);
+                    spriteBatch.DrawString(MenuFont, "Play", new Vector2(580, 125), itemColor);
 
                     if (MainMenuSelected == 2)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Help", new Vector2(562, 278), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(560, 280), temp2);
+                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(560, 280), itemColor);
 
                     if (MainMenuSelected == 3)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(602, 398), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(600, 400), temp2);
+                    spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(600, 400), itemColor);
 
                     if (MainMenuSelected == 4)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Quit", new Vector2(552, 513), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Quit", new Vector2(550, 515), temp2);
+                    spriteBatch.DrawString(MenuFont, "Quit", new Vector2(550, 515), itemColor);
                 }
                 else
                 {
-                    Color temp2 = Color.PaleGoldenrod;
+                    Color itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.Draw(PurchasedBG, new Rectangle(0, 0, 1280, 720), Color.White);
 
                     if (MainMenuSelected == 1)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Play", new Vector2(602, 168), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Play", new Vector2(600, 170), temp2);
+                    spriteBatch.DrawString(MenuFont, "Play", new Vector2(600, 170), itemColor);
 
                     if (MainMenuSelected == 2)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Help", new Vector2(627, 323), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(625, 325), temp2);
+                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(625, 325), itemColor);
 
                     if (MainMenuSelected == 3)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Quit", new Vector2(592, 458), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Quit", new Vector2(590, 460), temp2);
+                    spriteBatch.DrawString(MenuFont, "Quit", new Vector2(590, 460), itemColor);
                 }
             }
             else if (GameOverMenuScreenUp)
@@ -1363,71 +1363,71 @@ namespace PrairieDogMassacre
             {
                 if (Guide.IsTrialMode)
                 {
-                    Color temp2 = Color.PaleGoldenrod;
+                    Color itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.Draw(TrialBG, new Rectangle(0, 0, 1280, 720), Color.White);
 
                     if (PauseMenuSelected == 1)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Resume", new Vector2(542, 123), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Resume", new Vector2(540, 125), temp2);
+                    spriteBatch.DrawString(MenuFont, "Resume", new Vector2(540, 125), itemColor);
 
                     if (PauseMenuSelected == 2)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Help", new Vector2(557, 278), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(555, 280), temp2);
+                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(555, 280), itemColor);
 
                     if (PauseMenuSelected == 3)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(597, 398), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(595, 400), temp2);
+                    spriteBatch.DrawString(MenuFont, "Purchase", new Vector2(595, 400), itemColor);
 
                     if (PauseMenuSelected == 4)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Menu", new Vector2(544, 513), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Menu", new Vector2(542, 515), temp2);
+                    spriteBatch.DrawString(MenuFont, "Menu", new Vector2(542, 515), itemColor);
                 }
                 else
                 {
-                    Color temp2 = Color.PaleGoldenrod;
+                    Color itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.Draw(PurchasedBG, new Rectangle(0, 0, 1280, 720), Color.White);
 
                     if (PauseMenuSelected == 1)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Resume", new Vector2(562, 168), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Resume", new Vector2(560, 170), temp2);
+                    spriteBatch.DrawString(MenuFont, "Resume", new Vector2(560, 170), itemColor);
 
                     if (PauseMenuSelected == 2)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Help", new Vector2(627, 323), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(625, 325), temp2);
+                    spriteBatch.DrawString(MenuFont, "Help", new Vector2(625, 325), itemColor);
 
                     if (PauseMenuSelected == 3)
-                        temp2 = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
+                        itemColor = Color.Lerp(Color.PaleGoldenrod, Color.DarkOrange, MenuSelectionTimer / .4f);
                     else
-                        temp2 = Color.PaleGoldenrod;
+                        itemColor = Color.PaleGoldenrod;
 
                     spriteBatch.DrawString(MenuFont, "Menu", new Vector2(582, 458), Color.Black);
-                    spriteBatch.DrawString(MenuFont, "Menu", new Vector2(580, 460), temp2);
+                    spriteBatch.DrawString(MenuFont, "Menu", new Vector2(580, 460), itemColor);
                 }
             }
             else if (InGameScreenUp)
@@ -1437,12 +1437,12 @@ namespace PrairieDogMassacre
                 else
                     spriteBatch.Draw(background, new Rectangle(-105, 0, 1500, 720), Color.White);
 
-                Vector2 temp3 = backgroundPosition;
+                Vector2 offset = backgroundPosition;
                 if (!zoomedIn)
-                    temp3 = new Vector2(-105, 0);
+                    offset = new Vector2(-105, 0);
 
                 for (int i = 0; i < prairieDogList.Count; i++)
-                    prairieDogList[i].Draw(gameTime, spriteBatch, temp3,background.Width);
+                    prairieDogList[i].Draw(gameTime, spriteBatch, offset,background.Width);
 
 
                 if (!zoomedIn)
@@ -1451,8 +1451,8 @@ namespace PrairieDogMassacre
                     spriteBatch.Draw(crosshairs, new Rectangle(0, 0, 1280, 720), Color.White);
 
                 //Score and ammo text
-                string temp = (availableBullets - bullets).ToString();
-                Vector2 temp2 = MenuFont.MeasureString(temp);
+                string text = (availableBullets - bullets).ToString();
+                Vector2 textSize = MenuFont.MeasureString(text);
 
 
                 if (totalLives == 1)
@@ -1469,71 +1469,71 @@ namespace PrairieDogMassacre
                     spriteBatch.Draw(hearts[5], new Rectangle(titleSafeArea.Left, (int)(titleSafeArea.Bottom - hearts[0].Height * .9 - 45), (int)(hearts[0].Width * .9), (int)(hearts[0].Height * .9)), Color.White);
 
 
-                Color temp5 = Color.PaleGoldenrod;
+                Color ammoColor = Color.PaleGoldenrod;
                 if (availableBullets - bullets <= 5)
-                    temp5 = Color.Red;
+                    ammoColor = Color.Red;
 
-                spriteBatch.DrawString(MenuFont, temp, new Vector2(titleSafeArea.Right - temp2.X + 2, titleSafeArea.Bottom - temp2.Y - SmallFont.MeasureString("ammo").Y / 2 - 3), Color.Black);
-                spriteBatch.DrawString(MenuFont, temp, new Vector2(titleSafeArea.Right - temp2.X, titleSafeArea.Bottom - temp2.Y - SmallFont.MeasureString("ammo").Y / 2), temp5);
+                spriteBatch.DrawString(MenuFont, text, new Vector2(titleSafeArea.Right - textSize.X + 2, titleSafeArea.Bottom - textSize.Y - SmallFont.MeasureString("ammo").Y / 2 - 3), Color.Black);
+                spriteBatch.DrawString(MenuFont, text, new Vector2(titleSafeArea.Right - textSize.X, titleSafeArea.Bottom - textSize.Y - SmallFont.MeasureString("ammo").Y / 2), ammoColor);
 
                 spriteBatch.DrawString(SmallFont, "ammo", new Vector2(titleSafeArea.Right - SmallFont.MeasureString("ammo").X + 2, titleSafeArea.Bottom - SmallFont.MeasureString("ammo").Y - 3), Color.Black);
-                spriteBatch.DrawString(SmallFont, "ammo", new Vector2(titleSafeArea.Right - SmallFont.MeasureString("ammo").X, titleSafeArea.Bottom - SmallFont.MeasureString("ammo").Y), temp5);
+                spriteBatch.DrawString(SmallFont, "ammo", new Vector2(titleSafeArea.Right - SmallFont.MeasureString("ammo").X, titleSafeArea.Bottom - SmallFont.MeasureString("ammo").Y), ammoColor);
 
 
-                temp = FinalScore.ToString();
-                temp2 = MenuFont.MeasureString(temp);
+                text = FinalScore.ToString();
+                textSize = MenuFont.MeasureString(text);
 
-                spriteBatch.DrawString(MenuFont, temp, new Vector2(titleSafeArea.Right - temp2.X + 2, titleSafeArea.Top + SmallFont.MeasureString("score").Y / 2 - 3 + 5), Color.Black);
-                spriteBatch.DrawString(MenuFont, temp, new Vector2(titleSafeArea.Right - temp2.X, titleSafeArea.Top + SmallFont.MeasureString("score").Y / 2 + 5), Color.PaleGoldenrod);
+                spriteBatch.DrawString(MenuFont, text, new Vector2(titleSafeArea.Right - textSize.X + 2, titleSafeArea.Top + SmallFont.MeasureString("score").Y / 2 - 3 + 5), Color.Black);
+                spriteBatch.DrawString(MenuFont, text, new Vector2(titleSafeArea.Right - textSize.X, titleSafeArea.Top + SmallFont.MeasureString("score").Y / 2 + 5), Color.PaleGoldenrod);
 
                 spriteBatch.DrawString(SmallFont, "score", new Vector2(titleSafeArea.Right - SmallFont.MeasureString("score").X + 2, titleSafeArea.Top - 3), Color.Black);
                 spriteBatch.DrawString(SmallFont, "score", new Vector2(titleSafeArea.Right - SmallFont.MeasureString("score").X, titleSafeArea.Top), Color.PaleGoldenrod);
 
-                float tempY = SmallFont.MeasureString("OK").Y;
+                float iconSize = SmallFont.MeasureString("OK").Y;
 
-                spriteBatch.Draw(YButton, new Rectangle(titleSafeArea.Left, (int)(titleSafeArea.Bottom - tempY), (int)tempY, (int)tempY), Color.White);
-                spriteBatch.DrawString(SmallFont, (zoomedIn) ? " zoom out" : " zoom in", new Vector2(titleSafeArea.Left + tempY + 2, (int)(titleSafeArea.Bottom - tempY - 3)), Color.Black);
-                spriteBatch.DrawString(SmallFont, (zoomedIn) ? " zoom out" : " zoom in", new Vector2(titleSafeArea.Left + tempY, (int)(titleSafeArea.Bottom - tempY)), Color.PaleGoldenrod);
+                spriteBatch.Draw(YButton, new Rectangle(titleSafeArea.Left, (int)(titleSafeArea.Bottom - iconSize), (int)iconSize, (int)iconSize), Color.White);
+                spriteBatch.DrawString(SmallFont, (zoomedIn) ? " zoom out" : " zoom in", new Vector2(titleSafeArea.Left + iconSize + 2, (int)(titleSafeArea.Bottom - iconSize - 3)), Color.Black);
+                spriteBatch.DrawString(SmallFont, (zoomedIn) ? " zoom out" : " zoom in", new Vector2(titleSafeArea.Left + iconSize, (int)(titleSafeArea.Bottom - iconSize)), Color.PaleGoldenrod);
 
                 if (totalLives <= 0)
                 {
-                    string tempX = "Game Over - Shot Five Times";
-                    Vector2 textDimensions = MenuFont.MeasureString(tempX);
-                    spriteBatch.DrawString(MenuFont, tempX, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f + 2, titleSafeArea.Center.Y - textDimensions.Y / 2f - 3), Color.Black);
-                    spriteBatch.DrawString(MenuFont, tempX, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f, titleSafeArea.Center.Y - textDimensions.Y / 2f), Color.PaleGoldenrod);
+                    string gameOverText = "Game Over - Shot Five Times";
+                    Vector2 textDimensions = MenuFont.MeasureString(gameOverText);
+                    spriteBatch.DrawString(MenuFont, gameOverText, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f + 2, titleSafeArea.Center.Y - textDimensions.Y / 2f - 3), Color.Black);
+                    spriteBatch.DrawString(MenuFont, gameOverText, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f, titleSafeArea.Center.Y - textDimensions.Y / 2f), Color.PaleGoldenrod);
                 }
 
                 if (bullets >= availableBullets)
                 {
                     if (!Guide.IsTrialMode)
                     {
-                        string tempX = "Game Over - Out of Ammo";
-                        Vector2 textDimensions = MenuFont.MeasureString(tempX);
-                        spriteBatch.DrawString(MenuFont, tempX, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f + 2, titleSafeArea.Center.Y - textDimensions.Y / 2f - 3), Color.Black);
-                        spriteBatch.DrawString(MenuFont, tempX, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f, titleSafeArea.Center.Y - textDimensions.Y / 2f), Color.PaleGoldenrod);
+                        string gameOverText = "Game Over - Out of Ammo";
+                        Vector2 textDimensions = MenuFont.MeasureString(gameOverText);
+                        spriteBatch.DrawString(MenuFont, gameOverText, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f + 2, titleSafeArea.Center.Y - textDimensions.Y / 2f - 3), Color.Black);
+                        spriteBatch.DrawString(MenuFont, gameOverText, new Vector2(titleSafeArea.Center.X - textDimensions.X / 2f, titleSafeArea.Center.Y - textDimensions.Y / 2f), Color.PaleGoldenrod);
                     }
                     else
                     {
-                        tempY = SmallFont.MeasureString("OK").Y;
+                        iconSize = SmallFont.MeasureString("OK").Y;
 
-                        string temp6 = (maxAvailableBullets - 10).ToString();
-                        string temp7 = " Buy Game for " + temp6 + " Confiscated Ammo!";
+                        string confiscated = (maxAvailableBullets - 10).ToString();
+                        string buyText = " Buy Game for " + confiscated + " Confiscated Ammo!";
                         if (zoomedIn)
-                            temp7 = " Buy Game +" + temp6 + " Ammo!";
-                        spriteBatch.Draw(RTrigger, new Rectangle(titleSafeArea.Left, titleSafeArea.Top, (int)tempY, (int)tempY), Color.White);
-                        spriteBatch.DrawString(SmallFont, temp7, new Vector2(titleSafeArea.Left + 2 + (int)tempY, titleSafeArea.Top - 3), Color.Black);
-                        spriteBatch.DrawString(SmallFont, temp7, new Vector2(titleSafeArea.Left + (int)tempY, titleSafeArea.Top), Color.PaleGoldenrod);
+                            buyText = " Buy Game +" + confiscated + " Ammo!";
+                        spriteBatch.Draw(RTrigger, new Rectangle(titleSafeArea.Left, titleSafeArea.Top, (int)iconSize, (int)iconSize), Color.White);
+                        spriteBatch.DrawString(SmallFont, buyText, new Vector2(titleSafeArea.Left + 2 + (int)iconSize, titleSafeArea.Top - 3), Color.Black);
+                        spriteBatch.DrawString(SmallFont, buyText, new Vector2(titleSafeArea.Left + (int)iconSize, titleSafeArea.Top), Color.PaleGoldenrod);
 
 
 
 
-                        string temp8 = " End Game - Out of Ammo";
+                        string endText = " End Game - Out of Ammo";
                         if (zoomedIn)
-                            temp8 = " End Game";
+                            endText = " End Game";
 
-                        spriteBatch.Draw(AButton, new Rectangle(titleSafeArea.Left, titleSafeArea.Top + (int)tempY, (int)tempY, (int)tempY), Color.White);
-                        spriteBatch.DrawString(SmallFont, temp8, new Vector2(titleSafeArea.Left + 2 + tempY, titleSafeArea.Top + SmallFont.MeasureString(temp7).Y - 3), Color.Black);
-                        spriteBatch.DrawString(SmallFont, temp8, new Vector2(titleSafeArea.Left + tempY, titleSafeArea.Top + SmallFont.MeasureString(temp7).Y), Color.PaleGoldenrod);
+                        spriteBatch.Draw(AButton, new Rectangle(titleSafeArea.Left, titleSafeArea.Top + (int)iconSize, (int)iconSize, (int)iconSize), Color.White);
+                        spriteBatch.DrawString(SmallFont, endText, new Vector2(titleSafeArea.Left + 2 + iconSize, titleSafeArea.Top + SmallFont.MeasureString(buyText).Y - 3), Color.Black);
+                        spriteBatch.DrawString(SmallFont, endText, new Vector2(titleSafeArea.Left + iconSize, titleSafeArea.Top + SmallFont.MeasureString(buyText).Y), Color.PaleGoldenrod);
 
                     }
                 }
@@ -1541,26 +1541,26 @@ namespace PrairieDogMassacre
                 {
                     if (BonusTimer > 0)
                     {
-                        float tempY2 = titleSafeArea.Top;
+                        float bonusY = titleSafeArea.Top;
                         if (Guide.IsTrialMode)
-                            tempY2 += SmallFont.MeasureString("OK").Y;
+                            bonusY += SmallFont.MeasureString("OK").Y;
 
-                        string tempXX = BonusString;
+                        string bonusText = BonusString;
                         if (zoomedIn)
-                            tempXX = BonusStringZoom;
+                            bonusText = BonusStringZoom;
 
-                        spriteBatch.DrawString(SmallFont, tempXX, new Vector2(titleSafeArea.Left + 2, tempY2 - 3), Color.Black);
-                        spriteBatch.DrawString(SmallFont, tempXX, new Vector2(titleSafeArea.Left, tempY2), Color.PaleGoldenrod);
+                        spriteBatch.DrawString(SmallFont, bonusText, new Vector2(titleSafeArea.Left + 2, bonusY - 3), Color.Black);
+                        spriteBatch.DrawString(SmallFont, bonusText, new Vector2(titleSafeArea.Left, bonusY), Color.PaleGoldenrod);
                     }
 
                     if (Guide.IsTrialMode)
                     {
-                        string temp6 = "Buy Game for " + (maxAvailableBullets - 10).ToString() + " Confiscated Ammo!";
+                        string buyText = "Buy Game for " + (maxAvailableBullets - 10).ToString() + " Confiscated Ammo!";
                         if (zoomedIn)
-                            temp6 = "Buy Game for +" + (maxAvailableBullets - 10).ToString() + " Ammo!";
+                            buyText = "Buy Game for +" + (maxAvailableBullets - 10).ToString() + " Ammo!";
 
-                        spriteBatch.DrawString(SmallFont, temp6, new Vector2(titleSafeArea.Left + 2, titleSafeArea.Top - 3), Color.Black);
-                        spriteBatch.DrawString(SmallFont, temp6, new Vector2(titleSafeArea.Left, titleSafeArea.Top), Color.PaleGoldenrod);
+                        spriteBatch.DrawString(SmallFont, buyText, new Vector2(titleSafeArea.Left + 2, titleSafeArea.Top - 3), Color.Black);
+                        spriteBatch.DrawString(SmallFont, buyText, new Vector2(titleSafeArea.Left, titleSafeArea.Top), Color.PaleGoldenrod);
                     }
                 }
 
