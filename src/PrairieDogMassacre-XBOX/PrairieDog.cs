@@ -60,8 +60,6 @@ namespace PrairieDogMassacre
 
         public PrairieDogStates currentState;
 
-        Vector2 locationtemp;
-
         Vector2 dead1Location = new Vector2();
         Vector2 dead2Location = new Vector2();
         Vector2 dead3Location = new Vector2();
@@ -139,7 +137,7 @@ namespace PrairieDogMassacre
             else
                 multiplier = 1;
 
-            drawingAngle = MathHelper.ToRadians((float)rand.Next(0, 90));
+            drawingAngle = MathHelper.ToRadians(rand.Next(0, 90));
         }
 
         public bool goUp(bool GunOK)
@@ -192,7 +190,6 @@ namespace PrairieDogMassacre
 
         public bool shotFired(Vector2 location)
         {
-            locationtemp = location;
             if (currentState != PrairieDogStates.Dieing && currentState != PrairieDogStates.Underground && fadeValue == 255)
             {
                 head = new Vector2(x + 82 * factor, (67) * factor);
@@ -217,24 +214,24 @@ namespace PrairieDogMassacre
                             currentState = PrairieDogStates.Dieing;
                             height = 0;
                             hasDied = true;
-                            drawingAngle = MathHelper.ToRadians((float)rand.Next(0, 360));
+                            drawingAngle = MathHelper.ToRadians(rand.Next(0, 360));
 
-                            dead1LocationIN = new Vector2((xlarge + 45 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 28 * factorlarge)));
-                            dead2LocationIN = new Vector2((xlarge + 26 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 179 * factorlarge)));
-                            dead3LocationIN = new Vector2((xlarge + 87 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 172 * factorlarge)));
-                            dead4LocationIN = new Vector2((xlarge + 98 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 148 * factorlarge)));
-                            dead5LocationIN = new Vector2((xlarge + 59 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 146 * factorlarge)));
-                            dead6LocationIN = new Vector2((xlarge + 20 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 373 * factorlarge)));
-                            dead7LocationIN = new Vector2((xlarge + 93 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 372 * factorlarge)));
-                            dead8LocationIN = new Vector2((xlarge + 79 * factorlarge), (float)(-(factorlarge * 375) + (ylarge + 227 * factorlarge)));
-                            dead1LocationOUT = new Vector2((xsmall + 45 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 28 * factorsmall)));
-                            dead2LocationOUT = new Vector2((xsmall + 26 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 179 * factorsmall)));
-                            dead3LocationOUT = new Vector2((xsmall + 87 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 172 * factorsmall)));
-                            dead4LocationOUT = new Vector2((xsmall + 98 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 148 * factorsmall)));
-                            dead5LocationOUT = new Vector2((xsmall + 59 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 146 * factorsmall)));
-                            dead6LocationOUT = new Vector2((xsmall + 20 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 373 * factorsmall)));
-                            dead7LocationOUT = new Vector2((xsmall + 93 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 372 * factorsmall)));
-                            dead8LocationOUT = new Vector2((xsmall + 79 * factorsmall), (float)(-(factorsmall * 375) + (ysmall + 227 * factorsmall)));
+                            dead1LocationIN = new Vector2((xlarge + 45 * factorlarge), (-(factorlarge * 375) + (ylarge + 28 * factorlarge)));
+                            dead2LocationIN = new Vector2((xlarge + 26 * factorlarge), (-(factorlarge * 375) + (ylarge + 179 * factorlarge)));
+                            dead3LocationIN = new Vector2((xlarge + 87 * factorlarge), (-(factorlarge * 375) + (ylarge + 172 * factorlarge)));
+                            dead4LocationIN = new Vector2((xlarge + 98 * factorlarge), (-(factorlarge * 375) + (ylarge + 148 * factorlarge)));
+                            dead5LocationIN = new Vector2((xlarge + 59 * factorlarge), (-(factorlarge * 375) + (ylarge + 146 * factorlarge)));
+                            dead6LocationIN = new Vector2((xlarge + 20 * factorlarge), (-(factorlarge * 375) + (ylarge + 373 * factorlarge)));
+                            dead7LocationIN = new Vector2((xlarge + 93 * factorlarge), (-(factorlarge * 375) + (ylarge + 372 * factorlarge)));
+                            dead8LocationIN = new Vector2((xlarge + 79 * factorlarge), (-(factorlarge * 375) + (ylarge + 227 * factorlarge)));
+                            dead1LocationOUT = new Vector2((xsmall + 45 * factorsmall), (-(factorsmall * 375) + (ysmall + 28 * factorsmall)));
+                            dead2LocationOUT = new Vector2((xsmall + 26 * factorsmall), (-(factorsmall * 375) + (ysmall + 179 * factorsmall)));
+                            dead3LocationOUT = new Vector2((xsmall + 87 * factorsmall), (-(factorsmall * 375) + (ysmall + 172 * factorsmall)));
+                            dead4LocationOUT = new Vector2((xsmall + 98 * factorsmall), (-(factorsmall * 375) + (ysmall + 148 * factorsmall)));
+                            dead5LocationOUT = new Vector2((xsmall + 59 * factorsmall), (-(factorsmall * 375) + (ysmall + 146 * factorsmall)));
+                            dead6LocationOUT = new Vector2((xsmall + 20 * factorsmall), (-(factorsmall * 375) + (ysmall + 373 * factorsmall)));
+                            dead7LocationOUT = new Vector2((xsmall + 93 * factorsmall), (-(factorsmall * 375) + (ysmall + 372 * factorsmall)));
+                            dead8LocationOUT = new Vector2((xsmall + 79 * factorsmall), (-(factorsmall * 375) + (ysmall + 227 * factorsmall)));
 
                             soundBank.PlayCue("squeal");
                             if (laughCue != null)
@@ -326,9 +323,9 @@ namespace PrairieDogMassacre
 
                     height += (float)gameTime.ElapsedGameTime.TotalSeconds * speed;
 
-                    if (height >= (float)prairieDog.Height - 50)
+                    if (height >= prairieDog.Height - 50)
                     {
-                        height = (float)prairieDog.Height - 50;
+                        height = prairieDog.Height - 50;
                         currentState = PrairieDogStates.Up;
                         timer = 0;
                         if (gunPD)
@@ -363,7 +360,7 @@ namespace PrairieDogMassacre
             }
             else if (currentState == PrairieDogStates.GoingDown)
             {
-                height -= (float)gameTime.ElapsedGameTime.TotalSeconds * speed; ;
+                height -= (float)gameTime.ElapsedGameTime.TotalSeconds * speed;
 
                 if (height <= 0)
                 {
@@ -385,10 +382,10 @@ namespace PrairieDogMassacre
                 }
                 if (dieingFadeValue > 0)
                 {
-                    float speedx, accelerate = -20000, speed;
+                    float accelerate = -20000, speed;
                     int lowspeed = 400, highspeed = 800;
                     speed = rand.Next(lowspeed, highspeed);
-                    float angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                    float angle = MathHelper.ToRadians(rand.Next(150, 190));
                     float moveX = (factorlarge * (speed * time * (float)Math.Cos(angle))) + 50 * time;
                     float moveYIN = (factorlarge * (speed * time * (float)Math.Sin(angle) - ((accelerate * time * time)) / 2f));
                     float moveX1 = (factorsmall * (speed * time * (float)Math.Cos(angle))) + 50 * time;
@@ -399,14 +396,14 @@ namespace PrairieDogMassacre
                     dead1LocationOUT.Y += -(factorsmall * (speed * time * (float)Math.Sin(angle)) + 50 * (time * time) / 2f);
 
                     speed = rand.Next(lowspeed, highspeed);
-                    angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                    angle = MathHelper.ToRadians(rand.Next(150, 190));
                     dead2LocationIN.X += (factorlarge * (speed * time * (float)Math.Cos(angle))) + 75 * time;
                     dead2LocationIN.Y -= factorlarge * (speed * time * (float)Math.Sin(angle) + (accelerate * time * time) / 2f);
                     dead2LocationOUT.X += (factorsmall * (speed * time * (float)Math.Cos(angle))) + 75 * time;
                     dead2LocationOUT.Y -= factorsmall * (speed * time * (float)Math.Sin(angle) + (accelerate * time * time) / 2f);
 
                     speed = rand.Next(lowspeed, highspeed);
-                    angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                    angle = MathHelper.ToRadians(rand.Next(150, 190));
                     dead5LocationIN.X += moveX;
                     dead5LocationIN.Y += moveYIN;
                     dead5LocationOUT.X += moveX1;
@@ -415,35 +412,35 @@ namespace PrairieDogMassacre
                     if (dieingFadeValue > 150)
                     {
                         speed = rand.Next(lowspeed, highspeed);
-                        angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                        angle = MathHelper.ToRadians(rand.Next(150, 190));
                         dead3LocationIN.X += moveX;
                         dead3LocationIN.Y += moveYIN;
                         dead3LocationOUT.X += moveX1;
                         dead3LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
-                        angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                        angle = MathHelper.ToRadians(rand.Next(150, 190));
                         dead4LocationIN.X += moveX;
                         dead4LocationIN.Y += moveYIN;
                         dead4LocationOUT.X += moveX1;
                         dead4LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
-                        angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                        angle = MathHelper.ToRadians(rand.Next(150, 190));
                         dead6LocationIN.X -= moveX;
                         dead6LocationIN.Y += moveYIN;
                         dead6LocationOUT.X -= moveX1;
                         dead6LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
-                        angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                        angle = MathHelper.ToRadians(rand.Next(150, 190));
                         dead7LocationIN.X += moveX;
                         dead7LocationIN.Y += moveYIN;
                         dead7LocationOUT.X += moveX1;
                         dead7LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
-                        angle = MathHelper.ToRadians((float)rand.Next(150, 190));
+                        angle = MathHelper.ToRadians(rand.Next(150, 190));
                         dead8LocationIN.X -= moveX;
                         dead8LocationIN.Y += moveYIN;
                         dead8LocationOUT.X -= moveX1;

@@ -339,7 +339,7 @@ namespace PrairieDogMassacre
             ScoringDialog.DescriptionPadding.X = 640;
             ScoringDialog.TitlePadding.X = 0;
             ScoringDialog.TitlePadding.Y = 0;
-            ScoringDialog.DescriptionPadding.Y = 135; ;
+            ScoringDialog.DescriptionPadding.Y = 135;
             ScoringDialog.drawBGimage = false;
 
             string tipsText = "Conserve ammo - Once you run out you can't get any more.\nLook close - The armed prairie dogs move slower and aren't the farthest away.";
@@ -372,7 +372,7 @@ namespace PrairieDogMassacre
                 {
                     themeSongCategory = engine.GetCategory("Music");
                     themeSongCategory.SetVolume(themeSongVolume);
-                    themeSongVolume += (float)gameTime.ElapsedGameTime.TotalSeconds; ;
+                    themeSongVolume += (float)gameTime.ElapsedGameTime.TotalSeconds;
                 }
             }
 
@@ -655,7 +655,7 @@ namespace PrairieDogMassacre
                 {
                     themeSongCategory = engine.GetCategory("Music");
                     themeSongCategory.SetVolume(themeSongVolume);
-                    themeSongVolume -= (float)2 * (float)gameTime.ElapsedGameTime.TotalSeconds; ;
+                    themeSongVolume -= 2 * (float)gameTime.ElapsedGameTime.TotalSeconds;
                     if (themeSongVolume < 0)
                     {
                         themeSongVolume = 0;
@@ -727,7 +727,7 @@ namespace PrairieDogMassacre
                 {
                     themeSongCategory = engine.GetCategory("Music");
                     themeSongCategory.SetVolume(themeSongVolume);
-                    themeSongVolume -= (float)2 * (float)gameTime.ElapsedGameTime.TotalSeconds; ;
+                    themeSongVolume -= 2 * (float)gameTime.ElapsedGameTime.TotalSeconds;
                     if (themeSongVolume < 0)
                     {
                         themeSongVolume = 0;
