@@ -386,9 +386,9 @@ namespace PrairieDogMassacre
                     int lowspeed = 400, highspeed = 800;
                     speed = rand.Next(lowspeed, highspeed);
                     float angle = MathHelper.ToRadians(rand.Next(150, 190));
-                    float moveX = (factorlarge * (speed * time * (float)Math.Cos(angle))) + 50 * time;
+                    float moveXIN = (factorlarge * (speed * time * (float)Math.Cos(angle))) + 50 * time;
                     float moveYIN = (factorlarge * (speed * time * (float)Math.Sin(angle) - ((accelerate * time * time)) / 2f));
-                    float moveX1 = (factorsmall * (speed * time * (float)Math.Cos(angle))) + 50 * time;
+                    float moveXOUT = (factorsmall * (speed * time * (float)Math.Cos(angle))) + 50 * time;
                     float moveYOUT = (factorsmall * (speed * time * (float)Math.Sin(angle) - ((accelerate * time * time)) / 2f));
                     dead1LocationIN.X -= (factorlarge * (speed * time * (float)Math.Cos(angle))) + 100 * time;
                     dead1LocationIN.Y += -(factorlarge * (speed * time * (float)Math.Sin(angle)) + 50 * (time * time) / 2f);
@@ -404,46 +404,46 @@ namespace PrairieDogMassacre
 
                     speed = rand.Next(lowspeed, highspeed);
                     angle = MathHelper.ToRadians(rand.Next(150, 190));
-                    dead5LocationIN.X += moveX;
+                    dead5LocationIN.X += moveXIN;
                     dead5LocationIN.Y += moveYIN;
-                    dead5LocationOUT.X += moveX1;
+                    dead5LocationOUT.X += moveXOUT;
                     dead5LocationOUT.Y += moveYOUT;
 
                     if (dieingFadeValue > 150)
                     {
                         speed = rand.Next(lowspeed, highspeed);
                         angle = MathHelper.ToRadians(rand.Next(150, 190));
-                        dead3LocationIN.X += moveX;
+                        dead3LocationIN.X += moveXIN;
                         dead3LocationIN.Y += moveYIN;
-                        dead3LocationOUT.X += moveX1;
+                        dead3LocationOUT.X += moveXOUT;
                         dead3LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
                         angle = MathHelper.ToRadians(rand.Next(150, 190));
-                        dead4LocationIN.X += moveX;
+                        dead4LocationIN.X += moveXIN;
                         dead4LocationIN.Y += moveYIN;
-                        dead4LocationOUT.X += moveX1;
+                        dead4LocationOUT.X += moveXOUT;
                         dead4LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
                         angle = MathHelper.ToRadians(rand.Next(150, 190));
-                        dead6LocationIN.X -= moveX;
+                        dead6LocationIN.X -= moveXIN;
                         dead6LocationIN.Y += moveYIN;
-                        dead6LocationOUT.X -= moveX1;
+                        dead6LocationOUT.X -= moveXOUT;
                         dead6LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
                         angle = MathHelper.ToRadians(rand.Next(150, 190));
-                        dead7LocationIN.X += moveX;
+                        dead7LocationIN.X += moveXIN;
                         dead7LocationIN.Y += moveYIN;
-                        dead7LocationOUT.X += moveX1;
+                        dead7LocationOUT.X += moveXOUT;
                         dead7LocationOUT.Y += moveYOUT;
 
                         speed = rand.Next(lowspeed, highspeed);
                         angle = MathHelper.ToRadians(rand.Next(150, 190));
-                        dead8LocationIN.X -= moveX;
+                        dead8LocationIN.X -= moveXIN;
                         dead8LocationIN.Y += moveYIN;
-                        dead8LocationOUT.X -= moveX1;
+                        dead8LocationOUT.X -= moveXOUT;
                         dead8LocationOUT.Y += moveYOUT;
                     }
                 }
