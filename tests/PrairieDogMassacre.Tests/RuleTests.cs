@@ -9,7 +9,7 @@ using States = PrairieDogMassacre.PrairieDog.PrairieDogStates;
 
 namespace PrairieDogMassacre.Tests
 {
-    // The rules the jobs rest on, on the game thread with the game's own images and sounds.
+    // The rules the screens rest on, on the game thread with the game's own images and sounds.
     public partial class GameTests
     {
         static readonly GameTime Frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));

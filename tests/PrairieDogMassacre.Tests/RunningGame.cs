@@ -158,10 +158,11 @@ namespace PrairieDogMassacre.Tests
         }
     }
 
-    // The exit test ends the shared game, so it runs last; the others keep their names' order.
-    public class ExitLast : ITestCaseOrderer
+    // The start test sees the game as it opens, so it runs first, and the exit test ends the shared
+    // game, so it runs last; the others keep their names' order.
+    public class StartFirstExitLast : ITestCaseOrderer
     {
         public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase =>
-            testCases.OrderBy(t => t.TestMethod.Method.Name.Contains("Exit")).ThenBy(t => t.TestMethod.Method.Name);
+            testCases.OrderBy(t => t.TestMethod.Method.Name.StartsWith("Start_") ? 0 : t.TestMethod.Method.Name.StartsWith("Exit_") ? 2 : 1).ThenBy(t => t.TestMethod.Method.Name);
     }
 }

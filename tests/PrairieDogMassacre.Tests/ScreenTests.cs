@@ -13,8 +13,8 @@ using Pad = PrairieDogMassacre.KeyboardGamePad;
 
 namespace PrairieDogMassacre.Tests
 {
-    // One test a job, through the running game; the placeholder colours tell the screens apart.
-    [TestCaseOrderer("PrairieDogMassacre.Tests.ExitLast", "PrairieDogMassacre.Tests")]
+    // Each screen and its controls, through the running game; the placeholder colours tell the screens apart.
+    [TestCaseOrderer("PrairieDogMassacre.Tests.StartFirstExitLast", "PrairieDogMassacre.Tests")]
     public partial class GameTests : IClassFixture<RunningGame>
     {
         static readonly Color StartScreenColour = new Color(0x2e, 0x7d, 0x32);
@@ -84,7 +84,7 @@ namespace PrairieDogMassacre.Tests
         bool Shows(Rectangle area, Color background) => game.Pixels(area).Any(c => c != background);
 
         [Fact]
-        public void Job01_Start_LoadsEveryAssetAndCueAndShowsTheStartScreenWithTheThemeSong()
+        public void Start_LoadsEveryAssetAndCueAndShowsTheStartScreenWithTheThemeSong()
         {
             game.On(() =>
             {
@@ -107,7 +107,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job02_StartScreen_StartOrAOpensTheMainMenu_BOrBackOpensTheUpSellInTheTrial()
+        public void StartScreen_StartOrAOpensTheMainMenu_BOrBackOpensTheUpSellInTheTrial()
         {
             foreach (int button in new[] { Pad.Start, Pad.A })
             {
@@ -127,7 +127,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job03_UpSell_BOrBackReturns_AGoesToThePurchase()
+        public void UpSell_BOrBackReturns_AGoesToThePurchase()
         {
             foreach (int button in new[] { Pad.B, Pad.Back })
             {
@@ -142,7 +142,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job04_MainMenu_StickMovesWithinTheItems_HelpOpens_QuitAndBackReturn()
+        public void MainMenu_StickMovesWithinTheItems_HelpOpens_QuitAndBackReturn()
         {
             void Check(int last)
             {
@@ -172,7 +172,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job05_Help_StickMovesBetweenTopicsEachShowingItsText_BOrBackCloses()
+        public void Help_StickMovesBetweenTopicsEachShowingItsText_BOrBackCloses()
         {
             var text = new Rectangle(640, 130, 360, 300);
             var pastText = new Rectangle(1003, 100, 277, 500);
@@ -198,7 +198,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job06_Play_DogsComeUp_TheStickAims_ZoomAndFireScoreAndCostLives()
+        public void Play_DogsComeUp_TheStickAims_ZoomAndFireScoreAndCostLives()
         {
             StartRound();
             Assert.Equal(5, game.Get<int>("totalLives"));
@@ -279,7 +279,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job07_Pause_StartPauses_ItsItemsWork_BOrBackResumes()
+        public void Pause_StartPauses_ItsItemsWork_BOrBackResumes()
         {
             StartRound();
             StopDogs();
@@ -319,7 +319,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job08_GameOver_LivesOrAmmoEndTheRound_TheSummaryCountsKills_AnyButtonReturns()
+        public void GameOver_LivesOrAmmoEndTheRound_TheSummaryCountsKills_AnyButtonReturns()
         {
             StartRound();
             StopDogs();
@@ -365,7 +365,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job09_PurchaseInTheTrial_WarnsNobodyIsSignedIn_AAsksAgain_BCloses()
+        public void PurchaseInTheTrial_WarnsNobodyIsSignedIn_AAsksAgain_BCloses()
         {
             game.Show("MainMenuScreenUp");
             game.Set("MainMenuSelected", 3);
@@ -393,7 +393,7 @@ namespace PrairieDogMassacre.Tests
         }
 
         [Fact]
-        public void Job10_Exit_BInTheFullVersionOrStartOnTheTrialsUpSellClosesTheGame()
+        public void Exit_BInTheFullVersionOrStartOnTheTrialsUpSellClosesTheGame()
         {
             string program = Path.Combine(AppContext.BaseDirectory, "PrairieDogMassacre");
             using (Process trial = Process.Start(new ProcessStartInfo(program) { WorkingDirectory = AppContext.BaseDirectory }))
