@@ -1514,8 +1514,6 @@ namespace PrairieDogMassacre
                     }
                     else
                     {
-                        iconSize = SmallFont.MeasureString("OK").Y;
-
                         string confiscated = (maxAvailableBullets - 10).ToString();
                         string buyText = " Buy Game for " + confiscated + " Confiscated Ammo!";
                         if (zoomedIn)
